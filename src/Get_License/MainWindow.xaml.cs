@@ -14,7 +14,7 @@ namespace Get_License
     /// </summary>
     public partial class MainWindow : Window
     {
-        string fingerPrinterInformation = "";
+        string fingerprintInformation = "";
         int counter = 0;
         string macAddress = "";
         public MainWindow()
@@ -98,7 +98,7 @@ namespace Get_License
                 String line;
                 while ((line = sr.ReadLine()) != null)
                 {
-                    fingerPrinterInformation += line;
+                    fingerprintInformation += line;
                 }
                 sr.Close();
             }
@@ -112,9 +112,9 @@ namespace Get_License
             string customerService = "licensing@vendor.example";
             if (FullName != "" && Email != "" && CompanyName != "")
             {
-                fingerPrinterInformation = fingerPrinterInformation + " Name: " + FullName + " Email: " + Email + " Company: " + CompanyName;
-                string mailBody = string.Format("mailto:{0}?subject={1}&body={2}", customerService, mailSubject, Uri.EscapeDataString(fingerPrinterInformation));
-                System.Diagnostics.Process.Start(mailBody);
+                fingerprintInformation = fingerprintInformation + " Name: " + FullName + " Email: " + Email + " Company: " + CompanyName;
+                string mailtoLink = string.Format("mailto:{0}?subject={1}&body={2}", customerService, mailSubject, Uri.EscapeDataString(fingerprintInformation));
+                System.Diagnostics.Process.Start(mailtoLink);
             }
             else
             {
