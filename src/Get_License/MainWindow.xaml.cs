@@ -20,9 +20,9 @@ namespace Get_License
         public MainWindow()
         {
             InitializeComponent();
-            GetMacAdress();
+            GetMacAddress();
         }
-        public void GetMacAdress()
+        public void GetMacAddress()
         {
             using (StreamWriter w = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\NSFingerprint.txt"))
             {
@@ -52,11 +52,11 @@ namespace Get_License
                             w.WriteLine($"OpterationalStatus: {netWorkIterface.OperationalStatus} ");
                             w.WriteLine($"NetworkInterfaceType: {netWorkIterface.NetworkInterfaceType} ");
                             w.WriteLine($"MacAdress: {netWorkIterface.GetPhysicalAddress()} ");
-                            foreach (UnicastIPAddressInformation ipAdress in netWorkIterface.GetIPProperties().UnicastAddresses)
+                            foreach (UnicastIPAddressInformation ipAddress in netWorkIterface.GetIPProperties().UnicastAddresses)
                             {
-                                if (ipAdress.Address.AddressFamily == AddressFamily.InterNetwork)//From Building blocks get all IPv4 addresses
+                                if (ipAddress.Address.AddressFamily == AddressFamily.InterNetwork)//From Building blocks get all IPv4 addresses
                                 {
-                                    w.WriteLine($"IPAddress: {ipAdress.Address.ToString()}");
+                                    w.WriteLine($"IPAddress: {ipAddress.Address.ToString()}");
                                 }
                             }
                             w.WriteLine("###########################");
