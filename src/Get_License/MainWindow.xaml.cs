@@ -34,7 +34,7 @@ namespace Get_License
                 }
                 catch (Exception)
                 {
-                    w.WriteLine($"No Domain name registered");
+                    w.WriteLine("No Domain name registered");
                 }
                 w.WriteLine("###########################");
                 foreach (NetworkInterface netWorkIterface in NetworkInterface.GetAllNetworkInterfaces())
@@ -56,11 +56,11 @@ namespace Get_License
                             {
                                 if (ipAddress.Address.AddressFamily == AddressFamily.InterNetwork)//From Building blocks get all IPv4 addresses
                                 {
-                                    w.WriteLine($"IPAddress: {ipAddress.Address.ToString()}");
+                                    w.WriteLine($"IPAddress: {ipAddress.Address}");
                                 }
                             }
                             w.WriteLine("###########################");
-                            if (netWorkIterface.OperationalStatus.ToString() == "Up" && netWorkIterface.GetPhysicalAddress().ToString()[0] != '0')//as by Building blocks, find connection with status up
+                            if (netWorkIterface.OperationalStatus == OperationalStatus.Up && netWorkIterface.GetPhysicalAddress().ToString()[0] != '0')//as by Building blocks, find connection with status up
                             {
                                 macAddress = netWorkIterface.GetPhysicalAddress().ToString();
                                 MacAddressText.Text = macAddress;
@@ -76,7 +76,7 @@ namespace Get_License
                                 {
                                     if (netWorkIterface.GetPhysicalAddress().ToString()[0] != '0' && netWorkIterface.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)//if not get wireless card
                                     {
-                                        if (netWorkIterface.OperationalStatus.ToString() == "Up")//check for wireless with status up
+                                        if (netWorkIterface.OperationalStatus == OperationalStatus.Up)//check for wireless with status up
                                         {
                                             macAddress = netWorkIterface.GetPhysicalAddress().ToString();
                                             MacAddressText.Text = macAddress;
